@@ -31,7 +31,7 @@ public class GameController : MonoBehaviour {
 	public ZombieSpawner zombieSpawner;
 	public ObsticleSpawner obsticleSpawner;
 	public WeaponSpawner weaponSpawner;
-	public WorldManager worldManager;
+	public ScenoryManager worldManager;
 	public PerkSpawner perkSpawner;
 	public Text distanceText;
 	public Text distanceBestText;
@@ -731,6 +731,7 @@ public class GameController : MonoBehaviour {
 		speed = new Vector3 (0, 0, 0.15f);
 		
 		//reset players
+		player.Reset ();
 		
 		zombieSpawner.Reset ();
 		

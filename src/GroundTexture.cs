@@ -29,6 +29,7 @@ public class GroundTexture : MonoBehaviour {
 			if (offset.x < 0) {
 				offset.x += 1;
 			}
+			GetComponent<Renderer> ().material.mainTextureOffset = offset;
 		}
 	}
 

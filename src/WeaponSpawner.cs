@@ -6,7 +6,7 @@ public class WeaponSpawner : MonoBehaviour {
 	public InventoryManager inventorymanager;
 	public WeaponOdds[] weaponOdds;
 	public GameController game;
-	public RewardsPanel rewardsPanel;
+	public ChooseWeaponPanel rewardsPanel;
 	void Awake(){
 		game = GameObject.FindGameObjectWithTag ("GameController").GetComponent<GameController> ();
 		inventorymanager = GameObject.FindGameObjectWithTag ("GameController").GetComponent<InventoryManager> ();

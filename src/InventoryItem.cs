@@ -1,6 +1,0 @@
-using UnityEngine;
-
-[System.Serializable]
-public class InventoryItem
-{
-}
