@@ -416,7 +416,7 @@ public static class Scenes
 		death.game = game;
 		death.bgColor = Add<Image> (death.gameObject);
 		death.bgColor.color = new Color (0, 0, 0, 0);
-		death.headLine = Label ("Headline", death.gameObject, "You were eaten");
+		death.headLine = Translated ("Headline", "You were eaten", death.gameObject, game).txt;
 		death.killsTxt = Translated ("DeathKills", "Killed", death.gameObject, game);
 		death.evadesTxt = Translated ("DeathEvades", "Evaded", death.gameObject, game);
 		death.distanceTxt = Translated ("DeathDistance", "Distance", death.gameObject, game);
@@ -457,7 +457,7 @@ public static class Scenes
 		slot.notselected = Art ("slot");
 		slot.iconImage = Img ("Icon", b.gameObject);
 		slot.labelText = Label ("Label", b.gameObject, "");
-		slot.healthBarImg = Img ("Health", b.gameObject);
+		slot.healthBarImg = Inactive (Img ("Health", b.gameObject).gameObject).GetComponent<Image> ();
 		slot.healthBar = slot.healthBarImg.GetComponent<RectTransform> ();
 		slot.healthyColor = new Color (0, 1, 0);
 		slot.brokenColor = new Color (1, 0, 0);
