@@ -112,7 +112,6 @@ namespace UnityEngine
 		}
 
 		public static float Dot (Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-		public static Quaternion Inverse (Quaternion q) => new Quaternion (-q.x, -q.y, -q.z, q.w);
 
 		Quaternion Normalized ()
 		{
@@ -136,13 +135,6 @@ namespace UnityEngine
 			double th = Math.Acos (d), s = Math.Sin (th);
 			float wa = (float)(Math.Sin ((1 - t) * th) / s), wb = (float)(Math.Sin (t * th) / s);
 			return new Quaternion (a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb).Normalized ();
-		}
-
-		public static Quaternion AngleAxis (float angle, Vector3 axis)
-		{
-			float h = angle * Mathf.Deg2Rad * 0.5f;
-			Vector3 a = axis.normalized * (float)Math.Sin (h);
-			return new Quaternion (a.x, a.y, a.z, (float)Math.Cos (h));
 		}
 
 		public static Quaternion LookRotation (Vector3 forward) => LookRotation (forward, Vector3.up);
@@ -184,15 +176,11 @@ namespace UnityEngine
 		public static int Clamp (int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01 (float v) => Clamp (v, 0, 1);
 		public static float Round (float f) => (float)Math.Round (f);
-		public static int RoundToInt (float f) => (int)Math.Round (f);
 		public static float Abs (float f) => Math.Abs (f);
 		public static int Abs (int i) => Math.Abs (i);
 		public static float Min (float a, float b) => a < b ? a : b;
-		public static int Min (int a, int b) => a < b ? a : b;
 		public static float Max (float a, float b) => a > b ? a : b;
-		public static int Max (int a, int b) => a > b ? a : b;
 		public static float Sqrt (float f) => (float)Math.Sqrt (f);
-		public static float Sign (float f) => f >= 0 ? 1 : -1;
 	}
 
 	public struct Color
@@ -201,9 +189,6 @@ namespace UnityEngine
 		public Color (float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public Color (float r, float g, float b) : this (r, g, b, 1) { }
 		public static Color white => new Color (1, 1, 1, 1);
-		public static Color black => new Color (0, 0, 0, 1);
-		public static Color clear => new Color (0, 0, 0, 0);
-		public static Color red => new Color (1, 0, 0, 1);
 		public static Color Lerp (Color x, Color y, float t)
 		{
 			t = Mathf.Clamp01 (t);

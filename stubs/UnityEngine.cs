@@ -12,7 +12,6 @@ using System.Runtime.ExceptionServices;
 namespace UnityEngine
 {
 	[AttributeUsage (AttributeTargets.Field)] public class SerializeField : Attribute { }
-	[AttributeUsage (AttributeTargets.Field)] public class HideInInspector : Attribute { }
 
 	public class Object
 	{
@@ -84,7 +83,6 @@ namespace UnityEngine
 			active = value;
 			if (value) Engine.Awaken (this);
 		}
-		public bool CompareTag (string t) => tag == t;
 
 		public Component AddComponent (Type t)
 		{
@@ -137,7 +135,6 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
-		public bool CompareTag (string t) => gameObject.tag == t;
 		public Component GetComponent (Type t) => gameObject.GetComponent (t);
 		public T GetComponent<T> () => gameObject.GetComponent<T> ();
 		public T[] GetComponents<T> () => gameObject.GetComponents<T> ();
@@ -359,7 +356,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime => 0.02f;
-		public static float fixedDeltaTime => 0.02f;
 		public static float time { get; internal set; }
 	}
 
@@ -412,7 +408,7 @@ namespace UnityEngine
 		public static int width => 1280;
 		public static int height => 720;
 		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-		public static bool autorotateToLandscapeLeft, autorotateToLandscapeRight, autorotateToPortrait, autorotateToPortraitUpsideDown;
+		public static bool autorotateToLandscapeLeft;
 	}
 
 	// In memory, for the life of the process.
@@ -421,13 +417,9 @@ namespace UnityEngine
 		static readonly Dictionary<string, object> prefs = new Dictionary<string, object> ();
 		public static int GetInt (string key, int defaultValue = 0) => prefs.TryGetValue (key, out object v) && v is int i ? i : defaultValue;
 		public static float GetFloat (string key, float defaultValue = 0) => prefs.TryGetValue (key, out object v) && v is float f ? f : defaultValue;
-		public static string GetString (string key, string defaultValue = "") => prefs.TryGetValue (key, out object v) && v is string s ? s : defaultValue;
 		public static void SetInt (string key, int value) => prefs [key] = value;
 		public static void SetFloat (string key, float value) => prefs [key] = value;
-		public static void SetString (string key, string value) => prefs [key] = value;
-		public static bool HasKey (string key) => prefs.ContainsKey (key);
 		public static void DeleteAll () => prefs.Clear ();
-		public static void Save () { }
 	}
 
 	public class Sprite : Object { }
@@ -461,8 +453,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log (object message) => Console.WriteLine (message);
-		public static void LogWarning (object message) => Console.WriteLine (message);
-		public static void LogError (object message) => Console.WriteLine (message);
 	}
 
 	public static class RenderSettings
@@ -502,11 +492,9 @@ namespace UnityEngine
 		public bool loop, mute;
 		public float time;
 		public bool isPlaying { get; private set; }
-		bool paused;
 		public AudioClip lastOneShot;
-		public void Play () { if (!paused) time = 0; paused = false; isPlaying = clip != null; }
-		public void Stop () { isPlaying = paused = false; time = 0; }
-		public void Pause () { if (isPlaying) { isPlaying = false; paused = true; } }
+		public void Play () { time = 0; isPlaying = clip != null; }
+		public void Stop () { isPlaying = false; time = 0; }
 		public void PlayOneShot (AudioClip clip) => lastOneShot = clip;
 		internal void Advance ()
 		{
@@ -531,7 +519,6 @@ namespace UnityEngine
 	{
 		public RigidbodyConstraints constraints;
 		public bool isKinematic, detectCollisions = true, useGravity = true;
-		public void AddForce (Vector3 force) { }
 		public void AddForceAtPosition (Vector3 force, Vector3 position) { }
 	}
 
