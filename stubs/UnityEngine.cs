@@ -220,7 +220,6 @@ namespace UnityEngine
 					if (mb.started && Runs (mb)) Call (mb, m, false, null);
 			foreach (GameObject go in objects.ToArray ())
 				foreach (AudioSource a in go.GetComponents<AudioSource> ()) if (a.isActiveAndEnabled) a.Advance ();
-			Time.time += Time.deltaTime;
 			Input.Advance ();
 		}
 
@@ -356,7 +355,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime => 0.02f;
-		public static float time { get; internal set; }
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
