@@ -9,7 +9,6 @@ namespace UnityEngine
 		public float x, y;
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 zero => new Vector2 (0, 0);
-		public static Vector2 one => new Vector2 (1, 1);
 		public float sqrMagnitude => x * x + y * y;
 		public float magnitude => (float)Math.Sqrt (sqrMagnitude);
 		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
@@ -40,9 +39,7 @@ namespace UnityEngine
 		public static Vector3 up => new Vector3 (0, 1, 0);
 		public static Vector3 down => new Vector3 (0, -1, 0);
 		public static Vector3 right => new Vector3 (1, 0, 0);
-		public static Vector3 left => new Vector3 (-1, 0, 0);
 		public static Vector3 forward => new Vector3 (0, 0, 1);
-		public static Vector3 back => new Vector3 (0, 0, -1);
 		public float sqrMagnitude => x * x + y * y + z * z;
 		public float magnitude => (float)Math.Sqrt (sqrMagnitude);
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
@@ -59,7 +56,6 @@ namespace UnityEngine
 		public override int GetHashCode () => HashCode.Combine (x, y, z);
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01 (t); return a + (b - a) * t; }
 		public static float Distance (Vector3 a, Vector3 b) => (a - b).magnitude;
-		public static float Dot (Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 		public static Vector3 Cross (Vector3 a, Vector3 b) => new Vector3 (a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		public override string ToString () => string.Format (CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
 	}
@@ -80,23 +76,6 @@ namespace UnityEngine
 			return qy * qx * qz;
 		}
 		public static Quaternion Euler (Vector3 e) => Euler (e.x, e.y, e.z);
-
-		public Vector3 eulerAngles {
-			get {
-				float sx = Mathf.Clamp (2 * (w * x - y * z), -1, 1);
-				float ex = (float)Math.Asin (sx), ey, ez;
-				if (Math.Abs (sx) < 0.99999f) {
-					ey = (float)Math.Atan2 (2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
-					ez = (float)Math.Atan2 (2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
-				} else {
-					ey = (float)Math.Atan2 (-2 * (x * z - w * y), 1 - 2 * (y * y + z * z));
-					ez = 0;
-				}
-				return new Vector3 (Deg (ex), Deg (ey), Deg (ez));
-			}
-			set { this = Euler (value); }
-		}
-		static float Deg (float rad) { float d = rad * Mathf.Rad2Deg % 360; return d < 0 ? d + 360 : d + 0f; }
 
 		public static Quaternion operator * (Quaternion a, Quaternion b) => new Quaternion (
 			a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -173,14 +152,8 @@ namespace UnityEngine
 		public const float Rad2Deg = 180f / PI;
 		public static float Lerp (float a, float b, float t) => a + (b - a) * Clamp01 (t);
 		public static float Clamp (float v, float min, float max) => v < min ? min : v > max ? max : v;
-		public static int Clamp (int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01 (float v) => Clamp (v, 0, 1);
 		public static float Round (float f) => (float)Math.Round (f);
-		public static float Abs (float f) => Math.Abs (f);
-		public static int Abs (int i) => Math.Abs (i);
-		public static float Min (float a, float b) => a < b ? a : b;
-		public static float Max (float a, float b) => a > b ? a : b;
-		public static float Sqrt (float f) => (float)Math.Sqrt (f);
 	}
 
 	public struct Color

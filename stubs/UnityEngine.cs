@@ -165,7 +165,6 @@ namespace UnityEngine
 		internal Transform parentT;
 		internal List<Transform> children = new List<Transform> ();
 
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler (value); }
 		public Vector3 forward => rotation * Vector3.forward;
 		public Vector3 right => rotation * Vector3.right;
 		public Vector3 up => rotation * Vector3.up;
@@ -516,7 +515,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public RigidbodyConstraints constraints;
-		public bool isKinematic, detectCollisions = true, useGravity = true;
+		public bool isKinematic, detectCollisions = true;
 		public void AddForceAtPosition (Vector3 force, Vector3 position) { }
 	}
 
