@@ -280,6 +280,7 @@ public class Arm : MonoBehaviour {
             player.anim.SetBool("rightswingsword", false);
             player.anim.SetBool("rightswinghold", false);
             player.anim.SetBool("rightupperswing", false);
+            player.anim.SetBool("rightswing", false);
         }
         else {
             player.anim.SetBool("leftpush", false);
@@ -289,6 +290,7 @@ public class Arm : MonoBehaviour {
             player.anim.SetBool("leftswingsword", false);
             player.anim.SetBool("leftswinghold", false);
             player.anim.SetBool("leftupperswing", false);
+            player.anim.SetBool("leftswing", false);
         }
         
         activeWeight = 0;

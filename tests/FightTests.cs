@@ -32,11 +32,14 @@ public class FightTests
 			Swipe (s, 1000, 400, 700, 400);
 			Assert.True (a.GetBool ("rightswing"));
 			s.Do ("lift", "frames 1");
+			Assert.False (a.GetBool ("rightswing"));
 			Swipe (s, 1000, 300, 1000, 600);
-			Assert.True (a.GetBool ("rightupperswing"));
+			Assert.Equal (new[] { "rightupperswing" }, a.TrueBools);
 			s.Do ("lift", "frames 1");
 			Swipe (s, 200, 400, 500, 400);
 			Assert.True (a.GetBool ("leftswing"));
+			s.Do ("lift", "frames 1");
+			Assert.False (a.GetBool ("leftswing"));
 		}
 	}
 
