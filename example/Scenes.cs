@@ -341,6 +341,12 @@ public static class Scenes
 		game.volumeSliderEffects = Slide ("EffectsVolume", settings);
 		game.turnSensativitySlider = Slide ("TurnSensitivity", settings);
 		game.ignoreAccelToggle = Add<Toggle> (UI ("UseTilt", settings));
+		game.volumeSliderMusic.onValueChanged += game.SetMusicVolume;
+		game.volumeSliderZombies.onValueChanged += game.SetZombieVolume;
+		game.volumeSliderPlayer.onValueChanged += game.SetPlayerVolume;
+		game.volumeSliderEffects.onValueChanged += game.SetEffectsVolume;
+		game.turnSensativitySlider.onValueChanged += game.SetTurnSensativity;
+		game.ignoreAccelToggle.onValueChanged += game.SetUseAccel;
 		game.soundOnButton = Btn ("SoundOnButton", settings).gameObject;
 		game.soundOffButton = Btn ("SoundOffButton", settings).gameObject;
 		Btn ("MainMenuButton", settings);

@@ -220,7 +220,7 @@ public class GameController : MonoBehaviour {
 			SetZombieVolume (0.45f);
 		} else {
 			volume_zombies = PlayerPrefs.GetFloat ("volume_zombies") - 1;
-			volumeSliderZombies.value = volume_zombies * 0.45f;
+			volumeSliderZombies.value = volume_zombies;
 		}
 
 		//player talking

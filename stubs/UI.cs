@@ -27,13 +27,18 @@ namespace UnityEngine.UI
 
 	public class Button : Selectable { }
 
+	// As in Unity, setting the value from code to a new one fires onValueChanged.
 	public class Slider : Selectable
 	{
-		public float value;
+		float valueSet;
+		public event System.Action<float> onValueChanged;
+		public float value { get => valueSet; set { if (valueSet == value) return; valueSet = value; onValueChanged?.Invoke (value); } }
 	}
 
 	public class Toggle : Selectable
 	{
-		public bool isOn = true;
+		bool isOnSet = true;
+		public event System.Action<bool> onValueChanged;
+		public bool isOn { get => isOnSet; set { if (isOnSet == value) return; isOnSet = value; onValueChanged?.Invoke (value); } }
 	}
 }

@@ -64,6 +64,8 @@ public class RunTests
 			Assert.True (s.Get<AudioSource> ("Zombie(Clone)").mute);
 			Assert.Equal (0.5f, Volume (s, "Voice"), 3);
 			Assert.Equal (0.05f, Volume (s, "Footsteps"), 3);
+			Assert.Equal (0.225f, Volume (s, "Zombie(Clone)"), 3);
+			Assert.Equal (0.5f, s.Get<Slider> ("ZombieVolume").value);
 			s.Do ("call GameController SetMasterSoundsOn true");
 			Assert.Equal (0.2f, Volume (s, "GameMusic"), 3);
 		}
