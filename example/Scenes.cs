@@ -441,7 +441,8 @@ public static class Scenes
 		};
 		tut.tutorialStepsObjs = new GameObject[steps.Length];
 		for (int i = 0; i < steps.Length; i++) {
-			tut.tutorialStepsObjs [i] = Inactive (Label ("Step" + i, tut.gameObject, steps [i]).gameObject);
+			tut.tutorialStepsObjs [i] = Label ("Step" + i, tut.gameObject, steps [i]).gameObject;
+			tut.tutorialStepsObjs [i].SetActive (i == 0);
 		}
 		tut.nextButton = Btn ("NextButton", tut.gameObject).gameObject;
 		tut.prevButton = Btn ("PrevButton", tut.gameObject).gameObject;

@@ -8,6 +8,7 @@ public class TutorialTests
 		using (Session s = new Session ()) {
 			s.Do ("call MainMenu Training", "frames 2");
 			TutorialController t = s.Get<TutorialController> ("Tutorial");
+			Assert.Equal ("Tilt the phone to turn", s.Get<UnityEngine.UI.Text> ("Step0").text);
 			s.Do ("call Tutorial Next");
 			Assert.Equal (1, t.step);
 			s.Do ("call Tutorial Prev");
