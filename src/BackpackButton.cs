@@ -35,6 +35,8 @@ public class BackpackButton : MonoBehaviour {
 					killsLeft = weapon.DurabilityKills;
 				}
 				AdjustHealthBar();
+			}else{
+				healthBar.gameObject.SetActive(false);
 			}
 		}else{
 			healthBar.gameObject.SetActive(false);

@@ -19,7 +19,7 @@ public class WeaponScript : MonoBehaviour {
 		sprintWeapon = weapon.SprintWeapon;
 	}
 	public void Repair(){
-		killsLeft = (int)Mathf.Lerp (killsLeft, weapon.DurabilityKills, Time.deltaTime * 10);
+		killsLeft = Mathf.CeilToInt (Mathf.Lerp (killsLeft, weapon.DurabilityKills, Time.deltaTime * 10));
 		button.killsLeft = killsLeft;
 		button.AdjustHealthBar ();
 	}

@@ -154,6 +154,7 @@ namespace UnityEngine
 		public static float Clamp (float v, float min, float max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01 (float v) => Clamp (v, 0, 1);
 		public static float Round (float f) => (float)Math.Round (f);
+		public static int CeilToInt (float f) => (int)Math.Ceiling (f);
 	}
 
 	public struct Color

@@ -58,6 +58,8 @@ public class ItemTests
 			Assert.Null (left.weaponControl);
 			Assert.Null (left.weaponIndicator.image.overrideSprite);
 			Assert.False (bp.leftHandButton.healthBarImg.gameObject.activeSelf);
+			bp.buttons [0].SetWeapon (new Weapon { SpriteIcon = w.SpriteIcon, DurabilityKills = -1 }, -100);
+			Assert.False (bp.buttons [0].healthBarImg.gameObject.activeSelf);
 		}
 	}
 
@@ -92,6 +94,8 @@ public class ItemTests
 			Assert.Equal (6, p.perkPanel.perkButtons.Count);
 			WeaponScript ws = p.rightArm.hand.weaponControl;
 			ws.killsLeft = 1;
+			WeaponScript left = p.leftArm.hand.weaponControl;
+			left.killsLeft = left.weapon.DurabilityKills - 1;
 			p.playPanelControl.SetStamina (0.2f);
 			s.Do ("hit Zombie(Clone) Player");
 			for (int i = 0; i < 5; i++) {
@@ -102,6 +106,7 @@ public class ItemTests
 			Assert.Equal (1f, p.playPanelControl.GetStamina ());
 			Assert.Equal (0, p.hits);
 			Assert.True (ws.killsLeft > 1);
+			Assert.Equal (left.weapon.DurabilityKills, left.killsLeft);
 			s.Do ("call PerkButton(Clone) UsePerk");
 			Assert.DoesNotContain (s.Game.zombieSpawner.zombies, z => z._alive);
 			s.Do ("frames 52", "call GameController ShowFannyPack true");
