@@ -29,7 +29,7 @@ public class BackpackButton : MonoBehaviour {
 		killsLeft = _killsLeft;
 		weapon = inItem;
 		if(inItem != null){
-			iconImage.overrideSprite = (Sprite)Resources.Load<Sprite>((weapon.SpriteIcon));
+			iconImage.overrideSprite = Resources.Load<Sprite>(weapon.SpriteIcon);
 			if(weapon.DurabilityKills != -1){
 				if(killsLeft == -100){
 					killsLeft = weapon.DurabilityKills;
@@ -53,7 +53,7 @@ public class BackpackButton : MonoBehaviour {
 
 	public void AdjustHealthBar()
 	{
-		float param = (float)killsLeft / (float)weapon.DurabilityKills;
+		float param = (float)killsLeft / weapon.DurabilityKills;
 		healthBarImg.gameObject.SetActive(true);
 		healthBar.localScale = new Vector3(param, 1, 1);
 		healthBarImg.color = Color.Lerp (brokenColor, healthyColor, param);

@@ -23,9 +23,8 @@ public class BackpackInventory : MonoBehaviour {
 
 			for (int i = 0; i < 3; i++) {
 				for (int j = 0; j < 7; j++) {
-					RectTransform r = buttonPrefab.GetComponent<RectTransform>();
 					GameObject bButton = (GameObject)Instantiate(buttonPrefab);
-					bButton.gameObject.SetActive(true);
+					bButton.SetActive(true);
 					BackpackButton button = bButton.GetComponent<BackpackButton>();
 					button.SetController(this);
 					bButton.transform.SetParent(contentParent, false);

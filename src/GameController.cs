@@ -688,7 +688,7 @@ public class GameController : MonoBehaviour {
 
 		zombieSpawner.GameOver ();
 		googleAnalytics.LogTiming (new TimingHitBuilder ().SetTimingCategory ("Game Over").SetTimingInterval ((int)distance).SetTimingName ("Run Distance"));
-		googleAnalytics.LogTiming (new TimingHitBuilder ().SetTimingCategory ("Game Over").SetTimingInterval ((long)kills).SetTimingName ("Total Kills"));
+		googleAnalytics.LogTiming (new TimingHitBuilder ().SetTimingCategory ("Game Over").SetTimingInterval (kills).SetTimingName ("Total Kills"));
 	}
 
 	public void Reset ()

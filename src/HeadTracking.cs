@@ -104,9 +104,6 @@ public class HeadTracking : MonoBehaviour
 				
 			}
 			
-			float halfTrackVar = rotationFloat - 0.5f;
-
-
 			player.transform.rotation = Quaternion.Lerp (player.transform.rotation, Quaternion.Euler (eularAngle), Time.deltaTime * 10);
 
 			Vector3 newPos = player.transform.position + new Vector3 (-player.game.speed.x, 0, player.game.speed.y) * Time.deltaTime;
@@ -119,8 +116,6 @@ public class HeadTracking : MonoBehaviour
 
 
 		if (_firstPerson) {
-			Quaternion q = copyTransform.rotation;
-
 			cam.transform.position = Vector3.Lerp (cam.transform.position, copyTransform.position, Time.deltaTime * 16);
 			cam.transform.rotation = Quaternion.Lerp (cam.transform.rotation, copyTransform.rotation * Quaternion.Euler (rotateFirst), Time.deltaTime * 16);
 			

@@ -88,15 +88,13 @@ public class HitPanel : MonoBehaviour
         Image Img = Instantiate(hitSplatImgPrefab) as Image;
         Img.transform.SetParent(transform, false);
         Img.sprite = s;
-        Splat splat = new Splat(this, s, Img);
-        return splat;
+        return new Splat(this, s, Img);
     }
 
     Sprite RandomHitSprite()
     {
         int i = Random.Range(0, hitSplatSprites.Length);
-        Sprite newSprite = hitSplatSprites[i];
-        return newSprite;
+        return hitSplatSprites[i];
     }
 
     // Update is called once per frame

@@ -32,7 +32,7 @@ public class WeaponSpawner : MonoBehaviour {
 		if(inventorymanager != null){
 				GameObject itemDrop = (GameObject)Instantiate (itemDropPrefab);
 			itemDrop.transform.position = new Vector3 (Random.Range(game.boundsLow.transform.position.x * 0.75f, game.boundsHigh.transform.position.x * 0.75f), 0.3f, this.transform.position.z);
-				ItemDrop it = itemDrop.gameObject.GetComponent<ItemDrop>();
+				ItemDrop it = itemDrop.GetComponent<ItemDrop>();
 				if(it != null){
 						it.SetSpawner (this);
 						it.SetRewardsPanel (rewardsPanel, i);
