@@ -10,10 +10,10 @@ public class ActivatedPerk {
 	private PerkPanel perkPanel;
 	public float timeLeft = 1f;
 
-	public ActivatedPerk(PerkPanel panel, GameObject panelO, Perk perk)
+	public ActivatedPerk(PerkPanel panel, GameObject panelObject, Perk perk)
 	{
 		perkPanel = panel;
-		panelObj = panelO;
+		panelObj = panelObject;
 		this.perk = perk;
 		img = panelObj.GetComponent<Image>();
 		img.color = new Color (img.color.r, img.color.g, img.color.b, 1f);

@@ -110,29 +110,29 @@ public class Arm : MonoBehaviour {
 
         if (!_moveChosen && touchFrames > 10) {
             _moveChosen = true;
-            int m2 = 0;
+            int move = 0;
             if (diff.magnitude >= 5.0f) {
                 if (diff.normalized.y <= -0.6f) {
-                    m2 = 1;
+                    move = 1;
                     lastUsed = 1;
                 }
 
                 if (diff.normalized.y >= 0.6f) {
-                    m2 = 3;
+                    move = 3;
                     lastUsed = 3;
                 }
 
                 if ((diff.normalized.x < -0.6f && rightArm) || (diff.normalized.x > 0.6f && !rightArm)) {
-                    m2 = 2;
+                    move = 2;
                     lastUsed = 2;
                 }
             }
             else {
                 lastUsed = 0;
-                m2 = 0;
+                move = 0;
             }
 
-            if (m2 == 1) {
+            if (move == 1) {
                 if (rightArm) {
                     player.anim.SetBool("righthammer", true);
                 }
@@ -140,7 +140,7 @@ public class Arm : MonoBehaviour {
                     player.anim.SetBool("lefthammer", true);
                 }
             }
-            else if (m2 == 2) {
+            else if (move == 2) {
                 if (rightArm) {
                     player.anim.SetBool("rightswing", true);
                 }
@@ -148,7 +148,7 @@ public class Arm : MonoBehaviour {
                     player.anim.SetBool("leftswing", true);
                 }
             }
-            else if (m2 == 3) {
+            else if (move == 3) {
                 if (rightArm) {
                     player.anim.SetBool("rightupperswing", true);
                 }

@@ -53,10 +53,10 @@ public class BackpackButton : MonoBehaviour {
 
 	public void AdjustHealthBar()
 	{
-		float param = (float)killsLeft / weapon.DurabilityKills;
+		float health = (float)killsLeft / weapon.DurabilityKills;
 		healthBarImg.gameObject.SetActive(true);
-		healthBar.localScale = new Vector3(param, 1, 1);
-		healthBarImg.color = Color.Lerp (brokenColor, healthyColor, param);
+		healthBar.localScale = new Vector3(health, 1, 1);
+		healthBarImg.color = Color.Lerp (brokenColor, healthyColor, health);
 	}
 
 	public void Deselect()

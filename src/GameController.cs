@@ -458,11 +458,11 @@ public class GameController : MonoBehaviour {
 
 	}
 
-	public void ItemRoll (int r)
+	public void ItemRoll (int tier)
 	{
 
-		player.SpendPoints (300 * r);
-		weaponSpawner.Roll (r);
+		player.SpendPoints (300 * tier);
+		weaponSpawner.Roll (tier);
 	}
 
 	public void SetPause (bool set)

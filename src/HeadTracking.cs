@@ -29,7 +29,7 @@ public class HeadTracking : MonoBehaviour
 
 	float rotationFloat = 0.5f;
 
-	Vector3 eularAngle = new Vector3 (0, 0, 0);
+	Vector3 eulerAngle = new Vector3 (0, 0, 0);
 
 	public bool dead;
 	public void Move (float f)
@@ -87,7 +87,7 @@ public class HeadTracking : MonoBehaviour
 		if (player._alive && !_inspecting && !player._pause) {
 			
 			
-			eularAngle = Vector3.Lerp (turnLeft, turnRight, rotationFloat);
+			eulerAngle = Vector3.Lerp (turnLeft, turnRight, rotationFloat);
 			
 			//turning
 			
@@ -104,7 +104,7 @@ public class HeadTracking : MonoBehaviour
 				
 			}
 			
-			player.transform.rotation = Quaternion.Lerp (player.transform.rotation, Quaternion.Euler (eularAngle), Time.deltaTime * 10);
+			player.transform.rotation = Quaternion.Lerp (player.transform.rotation, Quaternion.Euler (eulerAngle), Time.deltaTime * 10);
 
 			Vector3 newPos = player.transform.position + new Vector3 (-player.game.speed.x, 0, player.game.speed.y) * Time.deltaTime;
 

@@ -107,12 +107,12 @@ public class HitPanel : MonoBehaviour
             {
                 alpha = 0;
             }
-            float temp = alpha + .5f;
-            if (temp > 1)
+            float borderAlpha = alpha + .5f;
+            if (borderAlpha > 1)
             {
-                temp = 1;
+                borderAlpha = 1;
             }
-            panelBorderImg.color = ChangeAlpha(panelBorderImg.color, temp);
+            panelBorderImg.color = ChangeAlpha(panelBorderImg.color, borderAlpha);
 
             foreach (Splat currSplat in hitSplats)
             {

@@ -17,28 +17,28 @@ public class WeaponSpawner : MonoBehaviour {
 			if(Random.Range(0,10) == 0){
 				GameObject itemDrop = (GameObject)Instantiate (itemDropPrefab);
 				itemDrop.transform.position = new Vector3 (Random.Range(game.boundsLow.transform.position.x * 0.75f, game.boundsHigh.transform.position.x * 0.75f), 0.3f, this.transform.position.z);
-					ItemDrop it = itemDrop.GetComponent<ItemDrop>();
-				if(it != null){
-						it.SetSpawner (this);
-						it.SetRewardsPanel (rewardsPanel, 1);
-						it.Randomize (inventorymanager);
-						it.mover.SetGame (game);
+					ItemDrop drop = itemDrop.GetComponent<ItemDrop>();
+				if(drop != null){
+						drop.SetSpawner (this);
+						drop.SetRewardsPanel (rewardsPanel, 1);
+						drop.Randomize (inventorymanager);
+						drop.mover.SetGame (game);
 				}
 			}
 		}
 	}
 
-	public void Roll(int i){
+	public void Roll(int tier){
 		if(inventorymanager != null){
 				GameObject itemDrop = (GameObject)Instantiate (itemDropPrefab);
 			itemDrop.transform.position = new Vector3 (Random.Range(game.boundsLow.transform.position.x * 0.75f, game.boundsHigh.transform.position.x * 0.75f), 0.3f, this.transform.position.z);
-				ItemDrop it = itemDrop.GetComponent<ItemDrop>();
-				if(it != null){
-						it.SetSpawner (this);
-						it.SetRewardsPanel (rewardsPanel, i);
-						it.Randomize (inventorymanager);
+				ItemDrop drop = itemDrop.GetComponent<ItemDrop>();
+				if(drop != null){
+						drop.SetSpawner (this);
+						drop.SetRewardsPanel (rewardsPanel, tier);
+						drop.Randomize (inventorymanager);
 					game.DebugMsg( game.languageController.TranslateString ("A weapon dropped up ahead"));
-					it.mover.SetGame (game);
+					drop.mover.SetGame (game);
 				}
 		}
 	}
