@@ -54,7 +54,6 @@ public class PerkPanel : MonoBehaviour {
 			GameObject perkObj = (GameObject)Instantiate (perkButtonPrefab);
 			perkObj.SetActive (true);
 			Vector3 pos = baseRect.position;
-			pos.x += baseRect.rect.width * 0;
 			pos.y -= baseRect.rect.height * perkButtons.Count;
 			RectTransform rect = perkObj.GetComponent<RectTransform> ();
 			rect.SetParent (perkButtonPanel);
@@ -79,7 +78,6 @@ public class PerkPanel : MonoBehaviour {
 		int i = 0;
 		foreach (PerkButton pButton in perkButtons) {
 			Vector3 pos = baseRect.position;
-			pos.x += baseRect.rect.width * 0;
 			pos.y -= baseRect.rect.height * i;
 			pButton.buttonRect.position = pos;
 			i++;

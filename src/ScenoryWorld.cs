@@ -44,7 +44,7 @@ public class ScenoryWorld
         for (int i = 0; i < scenoryObjects.Length; i++)
         {
             scenoryObjects[i].SetActive(true);
-            scenoryObjects[i].transform.position = new Vector3(0, 0, -0);
+            scenoryObjects[i].transform.position = new Vector3(0, 0, 0);
         }
     }
 
